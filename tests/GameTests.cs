@@ -84,7 +84,7 @@ public class GameTests : BaltieProjectForm
 	  {
 			File.WriteAllText("bludiste.1.sgpsc", "SGP.57.sgpm 0 -1 0\nSGP.74.sgpm 0 -2 0");
 			Press(Keys.NumPad1);
-			Thread.Sleep(300);
+			Thread.Sleep(500);
 			Press(Keys.Up);
 			var texts = Panel.TextArea2D.Texts;
 			Until(() => texts.Count == 1);
