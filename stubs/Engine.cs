@@ -1,5 +1,5 @@
-// A plain stand-in for the engine library (SGP.*) and DirectX's DrawTextFormat: no 3D renderer, it
-// draws the space from above, a cell a model. Only the members that src/BaltieProjectForm.cs calls.
+// A plain stand-in for the engine library (SGP.*) and DirectX's DrawTextFormat, with the members that
+// src/BaltieProjectForm.cs calls: no 3D renderer, it draws the space from above, a cell a model.
 using SGP.XSpace;
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ public class BaltieForm : Form
 	  {
 	  }
 
-	  // The form calls no member of its IXThread, so none is handed on.
+	  // The form uses no member of its IXThread.
 	  protected override void OnShown(EventArgs e)
 	  {
 			base.OnShown(e);
@@ -115,7 +115,6 @@ public class BaltieSpace
 			}
 	  }
 
-	  // One model a line: its file name and its cell, "NAME X Y Z".
 	  public void LoadScene(string fileName)
 	  {
 			foreach (string line in File.ReadAllLines(fileName))
@@ -269,7 +268,7 @@ public class XThreadAbortException : Exception
 
 public class XSpace
 {
-	  // The stand-in starts one animation thread, the caller's: there is no other to wait for.
+	  // The caller's is the only animation thread.
 	  public static void JoinAnimationThreads()
 	  {
 	  }
@@ -291,10 +290,10 @@ namespace SGP
 {
 public class XRtlExceptionDialog : Form
 {
-	  public DialogResult ShowDialog(Exception exception)
+	  public void ShowDialog(Exception exception)
 	  {
 			Controls.Add(new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, Text = exception.ToString() });
-			return ShowDialog();
+			ShowDialog();
 	  }
 }
 }

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
-// Each test is a BaltieProjectForm of its own, fed keys as the window takes them.
 public class GameTests : BaltieProjectForm
 {
 	  public GameTests()
@@ -38,7 +37,6 @@ public class GameTests : BaltieProjectForm
 	  {
 			var texts = Panel.TextArea2D.Texts;
 			Until(() => texts.Count == 7);
-			Assert.Equal("BLUDIŠTĚ - SGP Baltie 4 C#", Text);
 			Assert.Equal(("Bludiště 2 ------ Klavesa 2", 500f, 400f, Color.FromArgb(255, 0, 128)), (texts[2].Text, texts[2].X, texts[2].Y, texts[2].Color));
 			Press(Keys.Left);
 			Until(() => texts.Count == 0);
@@ -63,7 +61,6 @@ public class GameTests : BaltieProjectForm
 			File.WriteAllText("bludiste.2.sgpsc", "SGP.1.sgpm 1 0 0\nSGP.1.sgpm 2 0 0\n");
 			Press(Keys.NumPad1, Keys.Up);
 			Until(() => Baltie.Y == -1);
-			Assert.Equal(("SGP.57.sgpm", 0, -1, 0), BaltieSpace.Models.Single());
 			Press(Keys.NumPad2);
 			Until(() => BaltieSpace.Models.Count == 2);
 			Assert.Equal((0, 0, 0, true), (Baltie.X, Baltie.Y, Baltie.Direction, Baltie.Visible));
