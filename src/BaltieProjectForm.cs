@@ -124,8 +124,7 @@ public class BaltieProjectForm : BaltieForm
 
 				
 				
-				// The stopwatch starts here, before a maze is picked, so the time shown at the
-				// goal includes the time spent choosing on the start screen.
+				// Each maze key below starts the stopwatch again, so the time shown is that maze's.
 				Panel.InputQueue.TimerTable.StopResetAndStartTimer();
 				
 			
@@ -135,34 +134,38 @@ public class BaltieProjectForm : BaltieForm
 				Panel.InputQueue.WaitForInput();
 				
 				
-				if (Panel.IsKeyPressed(Keys.NumPad1) )
+				if (Panel.IsKeyPressed(Keys.NumPad1) || Panel.IsKeyPressed(Keys.D1))
 				{
 					 // Clearing the space also removes the figure, so it is shown again before the
 					 // new maze loads.
 					 BaltieSpace.Clear();
 					 baltie0.Show();
 					 BaltieSpace.LoadScene("bludiste.1.sgpsc");
+					 Panel.InputQueue.TimerTable.StopResetAndStartTimer();
 				}
 				
-				if (Panel.IsKeyPressed(Keys.NumPad2) )
+				if (Panel.IsKeyPressed(Keys.NumPad2) || Panel.IsKeyPressed(Keys.D2))
 				{
 					 BaltieSpace.Clear();
 					 baltie0.Show();
 					 BaltieSpace.LoadScene("bludiste.2.sgpsc");
+					 Panel.InputQueue.TimerTable.StopResetAndStartTimer();
 				}
 				
-				if (Panel.IsKeyPressed(Keys.NumPad3) )
+				if (Panel.IsKeyPressed(Keys.NumPad3) || Panel.IsKeyPressed(Keys.D3))
 				{
 					 BaltieSpace.Clear();
 					 baltie0.Show();
 					 BaltieSpace.LoadScene("bludiste.3.sgpsc");
+					 Panel.InputQueue.TimerTable.StopResetAndStartTimer();
 				}
 				
-				if (Panel.IsKeyPressed(Keys.NumPad4) )
+				if (Panel.IsKeyPressed(Keys.NumPad4) || Panel.IsKeyPressed(Keys.D4))
 				{
 					 BaltieSpace.Clear();
 					 baltie0.Show();
 					 BaltieSpace.LoadScene("bludiste.4.sgpsc");
+					 Panel.InputQueue.TimerTable.StopResetAndStartTimer();
 				}
 				
 				if (Panel.IsKeyPressed(Keys.Up) )
@@ -199,7 +202,7 @@ public class BaltieProjectForm : BaltieForm
 				{
 					 BaltieSpace.Clear();
 					
-					 // Stops the stopwatch started before the loop; the shown value is tenths of a
+					 // Stops the stopwatch started with the maze; the shown value is tenths of a
 					 // second, e.g. 12.345 s becomes Math.Round(123.45)/10 = 12.3.
 					 Panel.InputQueue.TimerTable.PressTimer();
 					 Panel.TextArea2D.AddText(Math.Round(Panel.

@@ -91,5 +91,7 @@ public class GameTests : BaltieProjectForm
 			Assert.Empty(BaltieSpace.Models);
 			Press(Keys.Left);
 			Until(() => texts.Count == 0 && !Baltie.Visible);
+			Press(Keys.D1, Keys.Up);
+			Until(() => texts.Count == 1 && Panel.InputQueue.TimerTable.GetTimeF() < time);
 	  }
 }
