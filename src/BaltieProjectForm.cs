@@ -124,7 +124,7 @@ public class BaltieProjectForm : BaltieForm
 
 				
 				
-				// Each maze key below starts the stopwatch again, so the time shown is that maze's.
+				// Each maze key starts the stopwatch again, so the time shown is that maze's.
 				Panel.InputQueue.TimerTable.StopResetAndStartTimer();
 				
 			

@@ -49,7 +49,7 @@ public class GameTests : BaltieProjectForm
 			Press(Keys.NumPad3);
 			Form dialog = null;
 			Until(() => (dialog = Application.OpenForms.OfType<SGP.XRtlExceptionDialog>().FirstOrDefault()) != null);
-			Assert.Contains("bludiste.3.sgpsc", dialog.Controls[0].Text);
+			Assert.Contains("bludiste.3.sgpsc", (string)dialog.Invoke(new Func<string>(() => dialog.Controls[0].Text)));
 			dialog.Invoke(new Action(dialog.Close));
 			Until(() => IsDisposed);
 	  }
