@@ -129,7 +129,7 @@ public class BaltieProjectForm : BaltieForm
 				
 			
 			// The loop never ends on its own; only the K key or the thread abort leaves it.
-			for(int i = 0;;i++)
+			for(;;)
 			{
 				Panel.InputQueue.WaitForInput();
 				
